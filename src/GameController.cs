@@ -346,10 +346,12 @@ public class GameController : MonoBehaviour
 
     public void MenuStaticLoader()
     {
+        CustomLevelLoader.LoadLevel("menu");
     }
 
     public void RestartStaticLoader()
     {
+        CustomLevelLoader.LoadLevel("game");
     }
 
     public void EnableSpeed()

@@ -13,7 +13,7 @@ public class GameSettingPanel : MonoBehaviour
     {
         Music.value = UserSettings.MusicVolume;
         Sound.value = UserSettings.SoundVolume;
-        // Previous values are stored but not read in this class.
+        // Previous values are what the mute buttons restore.
         prevValueMus = Music.value;
         prevValueSound = Sound.value;
 
@@ -55,11 +55,29 @@ public class GameSettingPanel : MonoBehaviour
 
     public void SoundButtonClick()
     {
-       
+        if (Sound.value > 0)
+        {
+            prevValueSound = Sound.value;
+            Sound.value = 0;
+        }
+        else
+        {
+            Sound.value = prevValueSound;
+        }
+        SetSoundVolume();
     }
 
     public void MusicButtonClick()
     {
-       
+        if (Music.value > 0)
+        {
+            prevValueMus = Music.value;
+            Music.value = 0;
+        }
+        else
+        {
+            Music.value = prevValueMus;
+        }
+        SetMusicVolume();
     }
 }

@@ -199,7 +199,7 @@ public class TrainUserControls : MonoBehaviour
             tryEndRoute = false;
         }
 
-        if (!train.canMove && NGameMenu.Instance.State == NGameMenu.GameState.WaitForLeverAction)
+        if (!train.canMove && NGameMenu.Instance.State == NGameMenu.EState.WaitForLeverAction)
         {
             if (train.nextSpawner != null)
             {
@@ -217,13 +217,13 @@ public class TrainUserControls : MonoBehaviour
             DoorsController.Instance.SwtichAllDoors();
         }
 
-        if (train.currentStation.leftDoors)
+        else if (train.currentStation.leftDoors)
         {
             // Which physical side is "left" depends on the direction the follower travels, so the
             // flag flips with forward.
             DoorsController.Instance.SwtichAllDoors(train.trainController.follower.forward);
         }
-        if (train.currentStation.rightDoors)
+        else if (train.currentStation.rightDoors)
         {
             DoorsController.Instance.SwtichAllDoors(!train.trainController.follower.forward);
         }

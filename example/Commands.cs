@@ -53,7 +53,13 @@ public static class Commands
                 Console.WriteLine("unknown command: " + words[0]);
                 return;
         }
+        GameObject first = Engine.Objects.FirstOrDefault();
         Engine.Step();
+        // A scene loaded at the end of that frame is drawn once before the player can click it.
+        if (first is not null && !first)
+        {
+            Engine.Step();
+        }
     }
 
     static KeyCode Key(string name)
@@ -137,6 +143,11 @@ public static class Commands
             if (picture != null)
             {
                 text += picture.enabled ? " [shown]" : " [hidden]";
+            }
+            UIWidget widget = o.GetComponent<UIWidget>();
+            if (widget != null && widget.alpha == 0)
+            {
+                text += " [transparent]";
             }
             TrainController car = o.GetComponent<TrainController>();
             if (car != null)

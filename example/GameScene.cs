@@ -70,6 +70,8 @@ public static class GameScene
         Add<DoorsController>(Obj("DoorsController"));
         Add<DoorsSound>(Obj("DoorsSound"));
         Add<Cheat>(Obj("Cheat"));
+        Add<DDDStoreManager>(Obj("Store"));
+        Add<InAppSubway>(Obj("InAppSubway"));
 
         BuildSummary(pauseButton, topBar, doorsWindow);
         BuildIntro(leverPanel);

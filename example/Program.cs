@@ -21,7 +21,14 @@ public static class Program
             if (line.Trim().Length > 0)
             {
                 Console.WriteLine("> " + line);
-                Commands.Run(line);
+                try
+                {
+                    Commands.Run(line);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("cannot: " + (e.InnerException ?? e).Message);
+                }
             }
         }
     }

@@ -55,29 +55,27 @@ public class GameSettingPanel : MonoBehaviour
 
     public void SoundButtonClick()
     {
-        if (Sound.value > 0)
-        {
-            prevValueSound = Sound.value;
-            Sound.value = 0;
-        }
-        else
-        {
-            Sound.value = prevValueSound;
-        }
+        Mute(Sound, ref prevValueSound);
         SetSoundVolume();
     }
 
     public void MusicButtonClick()
     {
-        if (Music.value > 0)
+        Mute(Music, ref prevValueMus);
+        SetMusicVolume();
+    }
+
+    // Mutes the slider, keeping its value, or gives the kept value back.
+    private void Mute(UISlider slider, ref float prevValue)
+    {
+        if (slider.value > 0)
         {
-            prevValueMus = Music.value;
-            Music.value = 0;
+            prevValue = slider.value;
+            slider.value = 0;
         }
         else
         {
-            Music.value = prevValueMus;
+            slider.value = prevValue;
         }
-        SetMusicVolume();
     }
 }

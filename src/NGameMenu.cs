@@ -18,6 +18,12 @@ public class NGameMenu : MonoBehaviour
         State = EState.Game;
     }
 
+    // Leaving the scene while paused must not leave the next one frozen.
+    void OnDisable()
+    {
+        Time.timeScale = 1;
+    }
+
     public void OnWon()
     {
         State = EState.Won;

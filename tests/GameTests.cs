@@ -215,8 +215,9 @@ public class GameTests
         {
             Load("game");
             var old = Find("GameController");
-            Do("click " + button);
+            Do("click NGameMenu OnPauseButton_Click", "click " + button);
             Assert.Equal(scene, Engine.SceneName);
+            Assert.Equal(1, Time.timeScale);
             Assert.False(old);
         }
     }

@@ -6,7 +6,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public float alpha = 1f;
-    public Color color = Color.white;
 }
 
 public class UILabel : UIWidget
@@ -16,12 +15,10 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-    public string spriteName = "";
 }
 
 public class UITexture : UIWidget
 {
-    public Texture mainTexture;
 }
 
 public class UIButton : MonoBehaviour
@@ -48,7 +45,6 @@ public class EventDelegate
 
 public class UISlider : MonoBehaviour
 {
-    public static UISlider current;
     public float value;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
@@ -58,10 +54,7 @@ public class UISlider : MonoBehaviour
     public void Drag(float v)
     {
         value = Mathf.Clamp01(v);
-        UISlider previous = current;
-        current = this;
-        try { EventDelegate.Execute(onChange); }
-        finally { current = previous; }
+        EventDelegate.Execute(onChange);
     }
 }
 
@@ -75,13 +68,15 @@ public abstract class UITweener : MonoBehaviour
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     bool reversed;
 
-    public void PlayForward() { Play(true); }
-
-    public void PlayReverse() { Play(false); }
-
-    public void Play(bool forward)
+    public void PlayForward()
     {
-        reversed = !forward;
+        reversed = false;
+        enabled = true;
+    }
+
+    public void PlayReverse()
+    {
+        reversed = true;
         enabled = true;
     }
 
@@ -123,13 +118,7 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
 
-    public Vector3 value
-    {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
-    }
-
-    protected override void OnUpdate(float factor) { value = Vector3.Lerp(from, to, factor); }
+    protected override void OnUpdate(float factor) { transform.localPosition = Vector3.Lerp(from, to, factor); }
 }
 
 public class TweenRotation : UITweener

@@ -294,10 +294,7 @@ public static class Engine
                 mb.startQueued = false;
                 if (mb.destroyed || mb.started || !mb.on || !Live(mb.gameObject)) continue;
                 mb.started = true;
-                if (Send(mb, "Start") is IEnumerator e)
-                {
-                    StartRoutine(mb, e, null);
-                }
+                Send(mb, "Start");
             }
         }
     }
@@ -332,7 +329,7 @@ public static class Engine
 
     // ---- instantiate ----
 
-    internal static T Clone<T>(T original, Vector3? position, Quaternion? rotation) where T : Object
+    internal static T Clone<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
         var src = original as GameObject ?? (original as Component)?.gameObject;
         if (src is null)
@@ -347,8 +344,8 @@ public static class Engine
         {
             root = CopyTree(src, null, map, pairs);
             root.name = src.name + "(Clone)";
-            root.transform.localPosition = position ?? src.transform.position;
-            root.transform.localRotation = rotation ?? src.transform.rotation;
+            root.transform.localPosition = position;
+            root.transform.localRotation = rotation;
             foreach (var (from, to) in pairs)
             {
                 foreach (var f in SerializedFields(from.GetType()))
@@ -480,7 +477,7 @@ public static class Engine
         return StartRoutine(mb, Call(m, mb, hasArg ? new[] { arg } : null) as IEnumerator, method);
     }
 
-    // Runs to the next yield: null or any value waits a frame; WaitForSeconds game time; a coroutine its end.
+    // Runs to the next yield: null or any value waits a frame.
     static void Advance(Coroutine co)
     {
         bool more;
@@ -498,21 +495,15 @@ public static class Engine
             co.done = true;
             return;
         }
-        var y = co.routine.Current;
         co.frame = Time.frameCount + 1;
-        co.until = y is WaitForSeconds w ? Time.now + w.seconds : double.MinValue;
-        co.waitFor = y as Coroutine ?? (y is IEnumerator inner ? StartRoutine(co.owner, inner, null) : null);
     }
 
     static void RunRoutines()
     {
         foreach (var co in routines.ToArray())
         {
-            if (co.done || co.owner.destroyed || co.frame > Time.frameCount || Time.now < co.until - 1e-6) continue;
-            if (co.waitFor is null || co.waitFor.done)
-            {
-                Advance(co);
-            }
+            if (co.done || co.owner.destroyed || co.frame > Time.frameCount) continue;
+            Advance(co);
         }
         routines.RemoveAll(r => r.done || r.owner.destroyed);
     }
@@ -540,8 +531,6 @@ public static class Engine
         }
         invokes.RemoveAll(i => i.cancelled);
     }
-
-    internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => ReferenceEquals(i.owner, mb) && i.name == name);
 
     // Due invokes in due-time order; those of inactive objects wait, kept, until active again.
     static void RunInvokes()

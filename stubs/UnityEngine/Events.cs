@@ -6,24 +6,10 @@ namespace UnityEngine.Events;
 
 public delegate void UnityAction();
 
-public delegate void UnityAction<T0>(T0 arg0);
-
 [Serializable]
 public class UnityEvent
 {
     readonly List<UnityAction> calls = new();
     public void AddListener(UnityAction call) => calls.Add(call);
-    public void RemoveListener(UnityAction call) => calls.Remove(call);
-    public void RemoveAllListeners() => calls.Clear();
     public void Invoke() => new List<UnityAction>(calls).ForEach(call => call());
-}
-
-[Serializable]
-public class UnityEvent<T0>
-{
-    readonly List<UnityAction<T0>> calls = new();
-    public void AddListener(UnityAction<T0> call) => calls.Add(call);
-    public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-    public void RemoveAllListeners() => calls.Clear();
-    public void Invoke(T0 arg0) => new List<UnityAction<T0>>(calls).ForEach(call => call(arg0));
 }

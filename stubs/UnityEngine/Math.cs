@@ -1,4 +1,4 @@
-// Stand-in for the engine's math types: Vector3, Vector2, Quaternion, Mathf, Color, Color32, Random.
+// Stand-in for the engine's math types: Vector3, Quaternion, Mathf, Color, Color32, Random.
 using System;
 using System.Globalization;
 
@@ -16,24 +16,18 @@ public struct Vector3
     }
 
     public static Vector3 zero => new Vector3(0, 0, 0);
-    public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 forward => new Vector3(0, 0, 1);
     public static Vector3 back => new Vector3(0, 0, -1);
     public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 down => new Vector3(0, -1, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
-    public static Vector3 left => new Vector3(-1, 0, 0);
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => (float)Math.Sqrt(sqrMagnitude);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-    public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.99999944E-11f;
-    public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
     public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
     public override int GetHashCode() => HashCode.Combine(x, y, z);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -49,17 +43,6 @@ public struct Vector3
     }
 
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-}
-
-public struct Vector2
-{
-    public float x, y;
-
-    public Vector2(float x, float y)
-    {
-        this.x = x;
-        this.y = y;
-    }
 }
 
 public struct Quaternion
@@ -164,18 +147,10 @@ public struct Quaternion
         return n < 1e-8f ? identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
     }
 
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Lerp(a, b, t);
-
     public static Quaternion Inverse(Quaternion q)
     {
         float n = Dot(q, q);
         return n < 1e-12f ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
-    }
-
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-        return d > 1f - 1e-6f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
     }
 
     public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -197,35 +172,14 @@ public static class Mathf
     public const float PI = (float)Math.PI;
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
-    public const float Epsilon = float.Epsilon;
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-    public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0f;
     public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-    public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
     public static float Clamp01(float value) => Clamp(value, 0f, 1f);
-    public static float Abs(float f) => Math.Abs(f);
-    public static float Min(float a, float b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static float Sign(float f) => f >= 0f ? 1f : -1f;
-
-    public static bool Approximately(float a, float b)
-    {
-        return Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
-    }
-
-    public static float MoveTowards(float current, float target, float maxDelta)
-    {
-        return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
-    }
 }
 
 public struct Color
@@ -240,18 +194,9 @@ public struct Color
         this.a = a;
     }
 
-    public Color(float r, float g, float b) : this(r, g, b, 1f)
-    {
-    }
-
     public static Color clear => new Color(0, 0, 0, 0);
     public static Color white => new Color(1, 1, 1, 1);
-    public static Color black => new Color(0, 0, 0, 1);
     public static Color red => new Color(1, 0, 0, 1);
-    public static Color green => new Color(0, 1, 0, 1);
-    public static Color blue => new Color(0, 0, 1, 1);
-    public static Color yellow => new Color(1, 0.92156863f, 0.015686275f, 1);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1);
 
     public static Color Lerp(Color a, Color b, float t)
     {
@@ -259,11 +204,6 @@ public struct Color
         return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
     }
 
-    public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-    public static Color operator *(float d, Color c) => c * d;
-    public static bool operator ==(Color p, Color q) => Sq(p.r - q.r) + Sq(p.g - q.g) + Sq(p.b - q.b) + Sq(p.a - q.a) < 9.99999944E-11f;
-    public static bool operator !=(Color p, Color q) => !(p == q);
-    static float Sq(float f) => f * f;
     public override bool Equals(object other) => other is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
     public override int GetHashCode() => HashCode.Combine(r, g, b, a);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
@@ -297,7 +237,5 @@ public static class Random
 {
     static System.Random rng = new();
     public static void InitState(int seed) => rng = new System.Random(seed);
-    public static float value => (float)rng.NextDouble();
     public static int Range(int min, int maxExclusive) => min >= maxExclusive ? min : rng.Next(min, maxExclusive);
-    public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 }

@@ -43,11 +43,9 @@ public class Object
     public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
     public override string ToString() => name + " (" + GetType().FullName + ")";
     public static void Destroy(Object obj) => Engine.DestroyLater(obj, 0f);
-    public static void Destroy(Object obj, float t) => Engine.DestroyLater(obj, t);
     public static void DestroyImmediate(Object obj) => Engine.Kill(obj);
     public static T FindObjectOfType<T>() where T : Object => Engine.Find<T>().FirstOrDefault();
     public static T[] FindObjectsOfType<T>() where T : Object => Engine.Find<T>().ToArray();
-    public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
 
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
@@ -130,7 +128,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => gameObject.transform;
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-    public T[] GetComponents<T>() => gameObject.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -153,46 +150,26 @@ public class Behaviour : Component
             }
         }
     }
-
-    public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour
 {
     internal bool awoken, enableSent, started, startQueued;
-    public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
     public Coroutine StartCoroutine(string methodName) => Engine.StartByName(this, methodName, false, null);
     public Coroutine StartCoroutine(string methodName, object value) => Engine.StartByName(this, methodName, true, value);
     public void StopCoroutine(string methodName) => Engine.StopRoutines(this, r => r.method == methodName);
-    public void StopCoroutine(Coroutine routine) => Engine.StopRoutines(this, r => ReferenceEquals(r, routine));
-    public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(this, r => ReferenceEquals(r.routine, routine));
-    public void StopAllCoroutines() => Engine.StopRoutines(this, r => true);
     public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time, 0f);
     public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddInvoke(this, methodName, time, repeatRate);
-    public void CancelInvoke() => Engine.CancelInvokes(this, null);
     public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
-    public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 }
 
-public class YieldInstruction
-{
-}
-
-public sealed class WaitForSeconds : YieldInstruction
-{
-    internal readonly float seconds;
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
-}
-
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner;
     internal IEnumerator routine;
     internal string method;
     internal bool done;
     internal int frame;
-    internal double until;
-    internal Coroutine waitFor;
 
     internal Coroutine()
     {

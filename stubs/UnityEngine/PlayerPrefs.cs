@@ -22,7 +22,6 @@ public static class PlayerPrefs
     public static void SetFloat(string key, float value) => Set(key, value);
     public static void SetString(string key, string value) => Set(key, value ?? "");
     public static bool HasKey(string key) => Store.ContainsKey(key);
-    public static void DeleteKey(string key) => Set(key, null);
     public static void DeleteAll() => Set(null, null);
 
     // Every change is written at once.
@@ -31,10 +30,6 @@ public static class PlayerPrefs
         if (key is null)
         {
             Store.Clear();
-        }
-        else if (value is null)
-        {
-            Store.Remove(key);
         }
         else
         {

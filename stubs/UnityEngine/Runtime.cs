@@ -13,8 +13,6 @@ public static class Time
     public static float time => (float)now;
     public static float unscaledTime => (float)unscaledNow;
     public static float deltaTime => Engine.FrameTime * scale;
-    public static float unscaledDeltaTime => Engine.FrameTime;
-    public static float fixedDeltaTime => Engine.FrameTime;
     public static int frameCount { get; internal set; }
 
     public static float timeScale
@@ -26,13 +24,7 @@ public static class Time
 
 public enum KeyCode
 {
-    None = 0,
-    Return = 13,
-    Escape = 27,
-    Space = 32,
-    Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    UpArrow = 273, DownArrow, RightArrow, LeftArrow
+    A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 }
 
 public static class Input
@@ -74,20 +66,13 @@ public static class Input
 public static class Application
 {
     public static bool isEditor = true;
-
-    public static void Quit()
-    {
-    }
 }
 
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
-    public static void Log(object message, Object context) => Console.WriteLine(message);
     public static void LogWarning(object message) => Console.WriteLine(message);
-    public static void LogWarning(object message, Object context) => Console.WriteLine(message);
     public static void LogError(object message) => Console.WriteLine(message);
-    public static void LogError(object message, Object context) => Console.WriteLine(message);
 }
 
 public class UnityException : Exception
@@ -120,22 +105,17 @@ public static class Resources
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 public class HeaderAttribute : Attribute
 {
-    public readonly string header;
-    public HeaderAttribute(string header) => this.header = header;
+    public HeaderAttribute(string header)
+    {
+    }
 }
 
 [AttributeUsage(AttributeTargets.Field)]
 public class RangeAttribute : Attribute
 {
-    public readonly float min, max;
-    public RangeAttribute(float min, float max) => (this.min, this.max) = (min, max);
-}
-
-[AttributeUsage(AttributeTargets.Field)]
-public class TooltipAttribute : Attribute
-{
-    public readonly string tooltip;
-    public TooltipAttribute(string tooltip) => this.tooltip = tooltip;
+    public RangeAttribute(float min, float max)
+    {
+    }
 }
 
 [AttributeUsage(AttributeTargets.Field)]
@@ -146,12 +126,4 @@ public class HideInInspector : Attribute
 [AttributeUsage(AttributeTargets.Field)]
 public class SerializeField : Attribute
 {
-}
-
-// Recorded only: AddComponent does not add the required component.
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public class RequireComponent : Attribute
-{
-    public readonly Type m_Type0;
-    public RequireComponent(Type requiredComponent) => m_Type0 = requiredComponent;
 }

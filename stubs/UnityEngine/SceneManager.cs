@@ -1,14 +1,8 @@
 // Stand-in for the engine's SceneManager: scenes are the builders the host registered.
 namespace UnityEngine.SceneManagement;
 
-public struct Scene
-{
-    public string name { get; internal set; }
-}
-
 public static class SceneManager
 {
     // The scene is replaced at the end of the current frame.
     public static void LoadScene(string sceneName) => Engine.RequestLoad(sceneName);
-    public static Scene GetActiveScene() => new Scene { name = Engine.SceneName };
 }

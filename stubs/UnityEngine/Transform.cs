@@ -28,11 +28,6 @@ public class Transform : Component
     }
 
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
-    public Transform Find(string n) => children.Find(c => c.name == n);
     public Transform root => parentT is null ? this : parentT.root;
 
     // Setting the parent keeps the world position and rotation.
@@ -41,8 +36,6 @@ public class Transform : Component
         get { return parentT; }
         set { SetParent(value, true); }
     }
-
-    public void SetParent(Transform p) => SetParent(p, true);
 
     // Moves the object into p's tree (a prefab's tree makes it a prefab object), then syncs its messages.
     public void SetParent(Transform p, bool worldPositionStays)

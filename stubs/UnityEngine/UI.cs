@@ -1,7 +1,4 @@
-// Stand-in for the engine's built-in UI components: Text, Image, Slider, InputField, Button.
-using System;
-using UnityEngine.Events;
-
+// Stand-in for the engine's built-in UI components: Text, Image, Slider, InputField.
 namespace UnityEngine.UI;
 
 public class Graphic : MonoBehaviour
@@ -16,34 +13,23 @@ public class Text : Graphic
 
 public class Image : Graphic
 {
-    public Sprite sprite;
-    public float fillAmount = 1f;
 }
 
 public class Slider : MonoBehaviour
 {
-    [Serializable]
-    public class SliderEvent : UnityEvent<float>
-    {
-    }
-
-    public float minValue = 0f;
-    public float maxValue = 1f;
-    public SliderEvent onValueChanged = new();
     [SerializeField]
     float m_Value;
 
-    // A new value (kept within min..max) invokes onValueChanged.
+    // A new value is kept within 0..1.
     public float value
     {
         get { return m_Value; }
         set
         {
-            float v = Mathf.Clamp(value, minValue, maxValue);
+            float v = Mathf.Clamp01(value);
             if (v != m_Value)
             {
                 m_Value = v;
-                onValueChanged.Invoke(v);
             }
         }
     }
@@ -51,16 +37,4 @@ public class Slider : MonoBehaviour
 
 public class InputField : MonoBehaviour
 {
-    public string text = "";
-    public Text textComponent;
-}
-
-public class Button : MonoBehaviour
-{
-    [Serializable]
-    public class ButtonClickedEvent : UnityEvent
-    {
-    }
-
-    public ButtonClickedEvent onClick = new();
 }

@@ -27,8 +27,9 @@ public static class GameScene
         var peopleLabel = Label("PeopleInTrain", "", true, topBar).GetComponent<UILabel>();
         var pauseButton = Add<UISprite>(Obj("PauseButton", topBar));
         var doorsWindow = Obj("DoorsWindow");
-        Add<UIDoorsButton>(doorsWindow).button = Obj("DoorsButton", doorsWindow);
-        Add<UISprite>(doorsWindow.GetComponent<UIDoorsButton>().button);
+        var doorsButton = Obj("DoorsButton", doorsWindow);
+        Add<UISprite>(doorsButton);
+        Add<UIDoorsButton>(doorsWindow).button = doorsButton;
         var voice = Add<VoiceManager>(Obj("VoiceManager"));
         voice.voiceButton = Obj("VoiceButton", doorsWindow);
         voice.voiceButton.SetActive(false);

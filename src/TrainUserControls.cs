@@ -216,7 +216,6 @@ public class TrainUserControls : MonoBehaviour
         {
             DoorsController.Instance.SwtichAllDoors();
         }
-
         else if (train.currentStation.leftDoors)
         {
             // Which physical side is "left" depends on the direction the follower travels, so the

@@ -13,20 +13,20 @@ public static class AMEvents
     {
         public static event Action CrossClicked;
 
-        public static void RaiseCrossClicked() { CrossClicked?.Invoke(); }
+        public static void RaiseCrossClicked() => CrossClicked?.Invoke();
 
         public static class Interstitial
         {
             public static event Action VideoImpression;
 
-            public static void RaiseVideoImpression() { VideoImpression?.Invoke(); }
+            public static void RaiseVideoImpression() => VideoImpression?.Invoke();
         }
 
         public static class Banner
         {
             public static bool disabled;
 
-            public static void DisableAd() { disabled = true; }
+            public static void DisableAd() => disabled = true;
         }
     }
 }
@@ -46,13 +46,18 @@ public class DDDItemBase
     public string price;
     public bool bought;
 
-    public DDDItemBase(string id, string price) { this.id = id; this.price = price; }
+    public DDDItemBase(string id, string price)
+    {
+        this.id = id;
+        this.price = price;
+    }
 }
 
 public class DDDStoreManager : MonoBehaviour
 {
     public static DDDStoreManager Instance;
     public bool inited;
+    // Only a test sets it; without it every purchase goes unpaid.
     public bool approve;
     public List<DDDItemBase> nonconsumables;
     public List<DDDItemBase> consumables;
@@ -67,7 +72,7 @@ public class DDDStoreManager : MonoBehaviour
         };
     }
 
-    void Start() { inited = true; }
+    void Start() => inited = true;
 
     public DDDItemBase FindItemByID(string id)
     {
@@ -86,5 +91,5 @@ public class DDDStoreManager : MonoBehaviour
         Debug.Log("Purchase not completed: " + item?.id);
     }
 
-    public void Restore() { Debug.Log("Nothing to restore"); }
+    public void Restore() => Debug.Log("Nothing to restore");
 }

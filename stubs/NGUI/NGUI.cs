@@ -30,9 +30,9 @@ public class EventDelegate
 {
     readonly Action action;
 
-    public EventDelegate(Action action) { this.action = action; }
+    public EventDelegate(Action action) => this.action = action;
 
-    public void Execute() { action?.Invoke(); }
+    public void Execute() => action?.Invoke();
 
     public static void Execute(List<EventDelegate> list)
     {
@@ -40,7 +40,7 @@ public class EventDelegate
         foreach (EventDelegate d in list.ToArray()) d?.Execute();
     }
 
-    public static void Add(List<EventDelegate> list, Action action) { list.Add(new EventDelegate(action)); }
+    public static void Add(List<EventDelegate> list, Action action) => list.Add(new EventDelegate(action));
 }
 
 public class UISlider : MonoBehaviour
@@ -48,7 +48,9 @@ public class UISlider : MonoBehaviour
     public float value;
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    public void ForceUpdate() { }
+    public void ForceUpdate()
+    {
+    }
 
     // Host call: the user drags the thumb to v; the change handlers run.
     public void Drag(float v)
@@ -118,7 +120,7 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
 
-    protected override void OnUpdate(float factor) { transform.localPosition = Vector3.Lerp(from, to, factor); }
+    protected override void OnUpdate(float factor) => transform.localPosition = Vector3.Lerp(from, to, factor);
 }
 
 public class TweenRotation : UITweener

@@ -7,11 +7,9 @@ using UnityEngine.UI;
 
 public static class GameScene
 {
-    static GameController controller;
-
     public static void Build()
     {
-        controller = Add<GameController>(Obj("GameController"));
+        var controller = Add<GameController>(Obj("GameController"));
         var menu = Add<NGameMenu>(Obj("NGameMenu"));
         menu.pausePanel = Label("PausePanel", "Pause", false);
         menu.wonPanel = Label("WonPanel", "Route complete", false);

@@ -1,6 +1,7 @@
 // The `game` scene as the engine would load it: objects, the game's classes and their fields.
-// Two routes along z (A at x 0, B at x 50), each from a first station past a stop to an end
-// station; B's middle station has platforms on both sides; an event train stands past B's end.
+// Three routes along z (A at x 0, B at x 50, C at x 100), one for each map level, each from a
+// first station past a stop to an end station; B's middle station has platforms on both sides;
+// an event train stands past B's end.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -78,24 +79,32 @@ public static class GameScene
         // Routes, stations, triggers, spawners.
         var routeA = Route("RouteA", 0);
         var routeB = Route("RouteB", 50);
+        var routeC = Route("RouteC", 100);
         var a0 = Station("StationA0", 0, 10, true, false);
         var a1 = Station("StationA1", 0, 150, true, false);
         var a2 = Station("StationA2", 0, 350, false, true);
         var b0 = Station("StationB0", 50, 10, false, true);
         var b1 = Station("StationB1", 50, 150, true, true);
         var b2 = Station("StationB2", 50, 350, true, false);
+        var c0 = Station("StationC0", 100, 10, true, false);
+        var c1 = Station("StationC1", 100, 150, true, false);
+        var c2 = Station("StationC2", 100, 350, false, true);
         var triggersA = new List<TTrigger> { Trigger("TriggerA1", 0, 135, false, controller.StopTrain),
             Trigger("TriggerA2", 0, 335, true, controller.StopTrainChoose) };
         var triggersB = new List<TTrigger> { Trigger("TriggerB1", 50, 135, false, controller.StopTrain),
             Trigger("TriggerB2", 50, 335, true, controller.StopTrainChoose) };
+        var triggersC = new List<TTrigger> { Trigger("TriggerC1", 100, 135, false, controller.StopTrain),
+            Trigger("TriggerC2", 100, 335, true, controller.StopTrainChoose) };
         var manager = Add<TTriggerManager>(Obj("TTriggerManager"));
         manager.triggers.AddRange(triggersA);
         manager.triggers.AddRange(triggersB);
+        manager.triggers.AddRange(triggersC);
+        var spawnerC = Spawner("SpawnerC", routeC, c0, triggersC, null);
         var spawnerB = Spawner("SpawnerB", routeB, b0, triggersB, null);
         var spawnerA = Spawner("SpawnerA", routeA, a0, triggersA, spawnerB);
 
         var spawns = Add<TrainSpawnManager>(Obj("TrainSpawnManager"));
-        spawns.spawners = new List<TrainSpawner> { spawnerA, spawnerB };
+        spawns.spawners = new List<TrainSpawner> { spawnerA, spawnerB, spawnerC };
         for (int i = 0; i < 4; i++)
         {
             var material = new Material { name = "Train" + i + "Material" };

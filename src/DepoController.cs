@@ -17,6 +17,7 @@ public class DepoController : MonoBehaviour
     public void ChooseLevel(int i)
     {
         currentLevelNum = i;
+        TrainSpawnManager.currentSpawner = i;
     }
 
     public void BuyTrain(int i)

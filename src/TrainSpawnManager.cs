@@ -21,7 +21,7 @@ public class TrainSpawnManager : MonoBehaviour
 		// The saved train index selects both the locomotive and the wagon prefab, so both lists
 		// must share indices.
 		currentPrefab = PlayerPrefs.GetInt("playerTrain", 0);
-		currentSpawner = NumRouteLevel;
+		NumRouteLevel = currentSpawner;
     }
 
 	void Start()

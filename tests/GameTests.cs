@@ -10,16 +10,17 @@ public class GameTests
     {
         Start("menu");
         PlayerPrefs.SetInt("playerTrain", 2);
+        Do("click MainMenu ChooseLevel1");
         Load("game");
         var t = GameController.Instance.trains;
         Assert.Equal(new[] { "Train(Clone)", "Wagon(Clone)" }, t.Select(c => c.name));
         Assert.Same(Train.player, t[0]);
-        Assert.Equal(new Vector3(0, 0, 20), t[0].transform.position);
-        Assert.Equal(new Vector3(0, 0, 0), t[1].transform.position);
+        Assert.Equal(new Vector3(50, 0, 20), t[0].transform.position);
+        Assert.Equal(new Vector3(50, 0, 0), t[1].transform.position);
         Assert.All(t, c => Assert.Equal("Train2Material", c.GetComponentInChildren<Renderer>().sharedMaterial.name));
         Assert.Equal(130 / 3.6f, t[0].trainController.maxSpeed, 3);
-        Assert.All(t, c => Assert.Equal("RouteAPoint1", c.GetComponent<RouteFollower>().currentPoint.name));
-        Assert.Equal("StationA0", Train.player.currentStation.name);
+        Assert.All(t, c => Assert.Equal("RouteBPoint1", c.GetComponent<RouteFollower>().currentPoint.name));
+        Assert.Equal("StationB0", Train.player.currentStation.name);
     }
 
     [Fact]

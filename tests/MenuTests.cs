@@ -16,6 +16,9 @@ public class MenuTests
         Assert.Equal(0, Get<UIWidget>("Loading").alpha);
         Do("click MainMenu PlayButton");
         Assert.Equal("game", Engine.SceneName);
+        // The first play keeps "no spawner chosen": route A and the tutorial target.
+        Assert.Equal(0, Train.player.transform.position.x);
+        Assert.Equal("0/5", TextOf("PassangersCount"));
         Load("menu");
         Do("click MainMenu PlayButton");
         Assert.True(Active("Garage") && !Active("StartScreen") && Active("PlayButton"));

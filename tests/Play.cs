@@ -9,6 +9,7 @@ static class Play
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         UISpeedLeveler.autobotMode = false;
+        TrainSpawnManager.currentSpawner = -1;
         AMConfigsParser.AMBuildParamsInside.unlock = false;
         AMEvents.Ad.Banner.disabled = false;
         Random.InitState(1);

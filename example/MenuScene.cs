@@ -108,8 +108,8 @@ public static class MenuScene
 
         InfoTrainsData info = Add<InfoTrainsData>("InfoTrainsData", menu.garage.transform);
         info.NameUI = Add<Text>("TrainName", info.transform);
-        info.SpeedUI = Add<Text>("TrainPower", info.transform);
-        info.MaxPutUI = Add<Text>("TrainSpeed", info.transform);
+        info.SpeedUI = Add<Text>("TrainSpeed", info.transform);
+        info.MaxPutUI = Add<Text>("TrainPower", info.transform);
         info.PeopleUI = Add<Text>("TrainPeople", info.transform);
         info.WeightUI = Add<Text>("TrainWeight", info.transform);
 

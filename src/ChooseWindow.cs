@@ -130,9 +130,9 @@ public class ChooseWindow : MonoBehaviour
                 anim = true;
                 tween.PlayReverse();
             }
+            DoorsActivate();
+            change = true;
         }
-        DoorsActivate();
-        change = true;
     }
 
     //Закончить анимацию

@@ -56,7 +56,7 @@ public class StartCutScene : MonoBehaviour
 
 	/// <summary>
 	/// Each press runs only the step for the current `operation`; case 3 does not increment, so
-	/// PreGo does it after its one-second delay, letting Update see `operation &gt;= 3`.
+	/// PreGo does it after its one-second delay, letting Update see `operation &gt; 3`.
 	/// </summary>
 	public void CheckTumbler()
 	{
@@ -99,9 +99,9 @@ public class StartCutScene : MonoBehaviour
 
 	void Update()
 	{
-		// Once the fourth switch is reached, pushing the throttle past 0.1 ends the cut at once;
+		// Once PreGo has run after the fourth switch, pushing the throttle past 0.1 ends the cut at once;
 		// the pending End invoke is cancelled so it cannot run after this object is destroyed.
-		if (operation >= 3)
+		if (operation > 3)
 		{
 			if (TrainUserControls.Instance.vertical > 0.1f)
 			{

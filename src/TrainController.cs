@@ -44,6 +44,12 @@ public class TrainController : MonoBehaviour
         GameController.damageEvent += SetWear;
     }
 
+    void OnDestroy()
+    {
+        GameController.reverseEvent -= SetWear;
+        GameController.damageEvent -= SetWear;
+    }
+
     void Start()
     {
 

@@ -98,9 +98,7 @@ public class TrainUserControls : MonoBehaviour
                 actionCamPos[i].enabled = true;
             }
             actionCamRot.enabled = true;
-            // vertical is clamped to 0..1, so this comparison never holds and the base heights are
-            // always used.
-            if (vertical > 50)
+            if (vertical > 0.5f)
             {
                 for (int i = 0; i < 5; i++)
                 {

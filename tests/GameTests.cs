@@ -30,7 +30,13 @@ public class GameTests
         Assert.True(Active("StartCamera") && !Active("TopBar") && !Active("LeverPanel") && !Active("SkipButton"));
         Do("click StartCutScene CheckTumbler", "click StartCutScene CheckTumbler", "wait 1");
         Assert.InRange(Get<Light>("CabLight").intensity, 2.9f, 3);
-        Do("click StartCutScene CheckTumbler", "click StartCutScene CheckTumbler");
+        Do("click StartCutScene CheckTumbler");
+        // The throttle ends the cut only once the fourth switch has run.
+        Train.player.trainUserController.vertical = 1;
+        Do("wait 0.1");
+        Assert.NotNull(Find("StartCutScene"));
+        Train.player.trainUserController.vertical = 0;
+        Do("click StartCutScene CheckTumbler");
         Assert.Equal("train_pneumo", LastSound());
         Do("wait 1");
         Assert.True(Active("CutCamera1") && !Active("StartCamera") && Active("LeverPanel") && !Active("TopBar"));

@@ -119,7 +119,7 @@ public static class Engine
         }
     }
 
-    // Destroys every object (OnDisable is sent) and forgets starts, coroutines, invokes, triggers, destroys.
+    // Destroys every object (OnDisable and OnDestroy are sent) and forgets starts, coroutines, invokes, triggers, destroys.
     static void Teardown()
     {
         while (objects.Any(go => !go.destroyed))
@@ -237,6 +237,7 @@ public static class Engine
         c.destroyed = true;
         if (c is MonoBehaviour mb)
         {
+            if (mb.awoken) Send(mb, "OnDestroy");
             StopRoutines(mb, r => true);
             CancelInvokes(mb, null);
         }

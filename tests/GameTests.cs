@@ -6,7 +6,7 @@ using static Play;
 public class GameTests
 {
     [Fact]
-    public void Job11_SpawnsChosenTrainAndWagonOnRoute()
+    public void SpawnsChosenTrainAndWagonOnRoute()
     {
         Start("menu");
         PlayerPrefs.SetInt("playerTrain", 2);
@@ -24,7 +24,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_IntroSwitchesCameraCutThenUi()
+    public void IntroSwitchesCameraCutThenUi()
     {
         Start("game");
         Assert.True(Active("StartCamera") && !Active("TopBar") && !Active("LeverPanel") && !Active("SkipButton"));
@@ -50,7 +50,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_LeverDrivesTrainAndWagonAlongRoute()
+    public void LeverDrivesTrainAndWagonAlongRoute()
     {
         Start("game");
         Do("click StartCutScene CheckTumbler", "click StartCutScene CheckTumbler", "wait 1",
@@ -70,7 +70,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_StationStopDoorsCamerasAndDeparture()
+    public void StationStopDoorsCamerasAndDeparture()
     {
         Skip();
         // The source keeps only the last clip: leave out train_pneumo, played right after dooropen.
@@ -96,7 +96,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_PassangersBoardLeaveAndAreCounted()
+    public void PassangersBoardLeaveAndAreCounted()
     {
         Skip();
         Do(Door, "wait 3.5");
@@ -111,7 +111,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_SpeedTicketAndGameOver()
+    public void SpeedTicketAndGameOver()
     {
         Skip();
         GameController.Instance.tickets = 2;
@@ -124,7 +124,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_TripSummaryContinueAndDone()
+    public void TripSummaryContinueAndDone()
     {
         Start("menu");
         Load("game");
@@ -141,7 +141,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_RouteEndRespawnsOnNextRoute()
+    public void RouteEndRespawnsOnNextRoute()
     {
         Skip();
         Do("slide Handle 1", "wait 8.5", Door, "wait 1", Door, "wait 11.5", Door);
@@ -160,7 +160,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_HittingEventTrainLoses()
+    public void HittingEventTrainLoses()
     {
         Skip();
         Find("EventTrain").transform.position = Train.player.transform.position;
@@ -170,7 +170,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job20_CamerasLightsHeadlightsOffAtStations()
+    public void CamerasLightsHeadlightsOffAtStations()
     {
         Skip();
         Assert.False(Active("HeadlightBeam"));
@@ -190,7 +190,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job21_SpeedHints()
+    public void SpeedHints()
     {
         Skip();
         Do("wait 0.1");
@@ -204,7 +204,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job22_PauseResumeStartAndSceneButtons()
+    public void PauseResumeStartAndSceneButtons()
     {
         Skip();
         Do("click NGameMenu OnPauseButton_Click");
@@ -230,7 +230,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job23_EditorKeysAndUnlock()
+    public void EditorKeysAndUnlock()
     {
         Skip();
         Do(Door, "wait 3.5", Door, "key S", "wait 9");
@@ -258,7 +258,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job24_AdsPauseAndCrossPromoBuysNoAds()
+    public void AdsPauseAndCrossPromoBuysNoAds()
     {
         Skip();
         Get<DDDStoreManager>("Store").approve = true;

@@ -9,7 +9,7 @@ public class MenuTests
     static void Garage() { Start("menu"); Tutorial.isFirstTime = false; Do("click MainMenu PlayButton"); }
 
     [Fact]
-    public void Job01_MenuFlow()
+    public void MenuFlow()
     {
         Start("menu");
         Assert.True(Active("StartScreen") && !Active("Garage") && !Active("PlayButton"));
@@ -36,7 +36,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job02_DepotBuyTrain()
+    public void DepotBuyTrain()
     {
         Garage();
         Do("click MainMenu ChooseTrain1");
@@ -50,7 +50,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job03_SkinSavedAndWornInGame()
+    public void SkinSavedAndWornInGame()
     {
         Garage();
         Do("click MainMenu ChooseTrain1", "click ChangeSkinTrain SetColorTrain 4", "click ChangeSkinTrain SetColor 2");
@@ -63,7 +63,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job04_TrainInfo()
+    public void TrainInfo()
     {
         Garage();
         Do("click InfoTrainsData SetInfo 2");
@@ -72,7 +72,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job05_RouteInfoCounts()
+    public void RouteInfoCounts()
     {
         Garage();
         Do("click MainMenu PlayButton", "wait 0.1", "click LinesData SetLineData 3", "wait 1");
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job06_ShopBuysTrainsForSilverOrGold()
+    public void ShopBuysTrainsForSilverOrGold()
     {
         Start("menu");
         Do("click Shop ChangePrice 1");
@@ -112,7 +112,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job07_StorePacksNoAdsRestore()
+    public void StorePacksNoAdsRestore()
     {
         Start("menu");
         Do("click MainMenu OpenShop");
@@ -132,7 +132,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job08_VolumeSlidersAndMute()
+    public void VolumeSlidersAndMute()
     {
         Start("menu");
         Do("slide MusicSlider 0.4", "slide SoundSlider 0.5", "click MainMenu BackButton");
@@ -152,7 +152,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job09_PlayerName()
+    public void PlayerName()
     {
         Start("menu");
         Assert.Equal("Enter your name...", TextOf("NamePlaceholder"));
@@ -163,7 +163,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job10_LocalizedTextsAndRotatingFact()
+    public void LocalizedTextsAndRotatingFact()
     {
         Start("menu");
         Assert.Equal("", TextOf("StartPlayText"));

@@ -23,13 +23,13 @@ public class DoorsController : MonoBehaviour
         }
     }
 
-    public void SwtichAllDoors()
+    public void SwitchAllDoors()
     {
-        SwtichAllDoors(true);
-        SwtichAllDoors(false);
+        SwitchAllDoors(true);
+        SwitchAllDoors(false);
     }
 
-    public void SwtichAllDoors(bool left)
+    public void SwitchAllDoors(bool left)
     {
         foreach (Doors door in left ? leftDoors : rightDoors)
         {

@@ -14,7 +14,7 @@ public class TrainPassangersHolder : MonoBehaviour
 	public List<Transform> targets;
 	public List<PassangerController> passangers;
 	public List<PassangerController> passangersForRelease;
-	List<ExitNode> tcm;
+	List<ExitNode> exitNodes;
 
 	void RemoveInActiveTargets()
 	{
@@ -67,7 +67,7 @@ public class TrainPassangersHolder : MonoBehaviour
 		{
 			RemoveInActiveTargets();
 		}
-		tcm = new List<ExitNode>(train.GetComponentsInChildren<ExitNode>());
+		exitNodes = new List<ExitNode>(train.GetComponentsInChildren<ExitNode>());
 	}
 
 	void Update()
@@ -159,7 +159,7 @@ public class TrainPassangersHolder : MonoBehaviour
 		if (train.currentStation.leftDoors && train.currentStation.rightDoors)
 		{
 			var list = new List<Transform>();
-			foreach (var a in tcm)
+			foreach (var a in exitNodes)
 			{
 				list.Add(a.transform);
 			}
@@ -172,7 +172,7 @@ public class TrainPassangersHolder : MonoBehaviour
 			if (DoorsController.Instance.isLeftDoorsOpen())
 			{
 				var list = new List<Transform>();
-				foreach (var a in tcm)
+				foreach (var a in exitNodes)
 				{
 					if (a.left)
 					{
@@ -186,7 +186,7 @@ public class TrainPassangersHolder : MonoBehaviour
 			if (DoorsController.Instance.isRightDoorsOpen())
 			{
 				var list = new List<Transform>();
-				foreach (var a in tcm)
+				foreach (var a in exitNodes)
 				{
 					if (!a.left)
 					{

@@ -212,17 +212,17 @@ public class TrainUserControls : MonoBehaviour
         //Если двери с обоих сторон - переключаем все двери
         if (train.currentStation.leftDoors && train.currentStation.rightDoors)
         {
-            DoorsController.Instance.SwtichAllDoors();
+            DoorsController.Instance.SwitchAllDoors();
         }
         else if (train.currentStation.leftDoors)
         {
             // Which physical side is "left" depends on the direction the follower travels, so the
             // flag flips with forward.
-            DoorsController.Instance.SwtichAllDoors(train.trainController.follower.forward);
+            DoorsController.Instance.SwitchAllDoors(train.trainController.follower.forward);
         }
         else if (train.currentStation.rightDoors)
         {
-            DoorsController.Instance.SwtichAllDoors(!train.trainController.follower.forward);
+            DoorsController.Instance.SwitchAllDoors(!train.trainController.follower.forward);
         }
 
         // Door state is read after switching: closed doors with the cab camera on means the stop

@@ -19,7 +19,7 @@ public class ChangeSkinTrain : MonoBehaviour
 	public static bool startMenu;
     public Image[] ColorInterface;  
     public Color32[] AllColors;
-    private int tempSelect;
+    private int colorOffset;
 
     void Awake() 
     {
@@ -28,7 +28,7 @@ public class ChangeSkinTrain : MonoBehaviour
         selectedTrain = 0;
         N = 4;	
         startMenu = true;
-        tempSelect = 0;
+        colorOffset = 0;
         for (int i = 0; i < 4;i++) 
         {
             ColorInterface[i].color = AllColors[i];
@@ -44,12 +44,12 @@ public class ChangeSkinTrain : MonoBehaviour
 		SkinSave.SetSkin(MainVagon[trainNum].sharedMaterial.GetTexture("_MainTex"));
 	}
 
-	public void LoadSkin(int koef)
+	public void LoadSkin(int offset)
 	{
         int trainNum = MenuController.Instance.currentTrain;
         // Texture index is the colour-set offset plus the saved swatch for this train (default 0).
-        // For example, koef 4 with saved swatch 2 uses mVagonTexture[6].
-        int i = koef + PlayerPrefs.GetInt("trainColor" + trainNum, 0);
+        // For example, offset 4 with saved swatch 2 uses mVagonTexture[6].
+        int i = offset + PlayerPrefs.GetInt("trainColor" + trainNum, 0);
 		MainVagon[trainNum].sharedMaterial.SetTexture("_MainTex", mVagonTexture[i]);
 		SkinSave.SetSkin(MainVagon[trainNum].sharedMaterial.GetTexture("_MainTex"));
 	}
@@ -58,12 +58,10 @@ public class ChangeSkinTrain : MonoBehaviour
     {
         // Fills the four swatches from AllColors[train] to AllColors[train+3], so AllColors needs
         // train+4 entries. The offset is kept for SetColor.
-        int i = train;
-        tempSelect = i;
+        colorOffset = train;
         for (int a = 0; a < 4; a++) 
         {
-            ColorInterface[a].color = AllColors[i];
-            i++;
+            ColorInterface[a].color = AllColors[train + a];
         }        
     }
     
@@ -73,7 +71,7 @@ public class ChangeSkinTrain : MonoBehaviour
         PlayerPrefs.Save();
         // The saved value is the swatch index before the offset is added, which keeps it valid as
         // a CurrentColor index.
-        i = i + tempSelect;   
+        i = i + colorOffset;   
 		ChangeSkin(i);
 	    SetLastCurrent();
     }

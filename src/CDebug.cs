@@ -6,9 +6,4 @@ public static class CDebug
     {
         Debug.Log(message);
     }
-
-    public static void Log(object message, Object context)
-    {
-        Debug.Log(message);
-    }
 }

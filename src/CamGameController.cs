@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class CamGameController : MonoBehaviour
 {
-    public CamGameController()
-    {
-    }
-
     void Start()
     {
         

@@ -270,10 +270,6 @@ public class ChooseWindow : MonoBehaviour
         {
             numPers = 1;
         }
-        if (lvlPlayer < 15)
-        {
-            numPers = 0;
-        }
         return numPers;
     }
 }

@@ -30,7 +30,7 @@ public class InfoTrainsData : MonoBehaviour
     {
         NameUI.text = namesTrains[i];
         // Shows the "4х" prefix, then speed times 2 as kW. For example, speed 25 gives "4х50kW".
-        MaxPutUI.text = maxOutPut[i] + string.Empty + (int)(Stats.GetSpeedTrain(i) * 2) + "kW";
+        MaxPutUI.text = maxOutPut[i] + (int)(Stats.GetSpeedTrain(i) * 2) + "kW";
         // Times 3.6 converts m/s to km/h. For example, 25 gives 90 kph.
         SpeedUI.text = (int)(Stats.GetSpeedTrain(i) * 3.6f) + " kph";
         PeopleUI.text = peoples[i];

@@ -14,12 +14,12 @@ public class InputName : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("namePlayer"))
         {
-            placeHolder.text = "" + PlayerPrefs.GetString("namePlayer");
-            inputName.text = "" + PlayerPrefs.GetString("namePlayer");
+            placeHolder.text = PlayerPrefs.GetString("namePlayer");
+            inputName.text = PlayerPrefs.GetString("namePlayer");
         }
         else
         {
-            placeHolder.text = "" + Localizator.GetString("EnterName") + "...";
+            placeHolder.text = Localizator.GetString("EnterName") + "...";
         }
     }
 

@@ -45,8 +45,8 @@ public class SubwayFactsUI : MonoBehaviour
 
     private void Loc()
     {
-        Main.text = "" + Localizator.GetString("didyouknow");
-        Fact.text = "" + Localizator.GetString("fact" + numFact);
+        Main.text = Localizator.GetString("didyouknow");
+        Fact.text = Localizator.GetString("fact" + numFact);
     }
 
     IEnumerator Lerp()

@@ -14,6 +14,6 @@ public class TextLoc : MonoBehaviour
 
 	void Loc()
 	{
-		text.text = "" + Localizator.GetString(key);
+		text.text = Localizator.GetString(key);
 	}
 }

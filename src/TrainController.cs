@@ -39,7 +39,7 @@ public class TrainController : MonoBehaviour
         controls = GetComponent<TrainUserControls>();
         rbTrain = GetComponent<Rigidbody>();
 		maxSpeed = Stats.GetSpeedTrain(PlayerPrefs.GetInt("playerTrain", 0));
-        CDebug.Log("Максимальная скорость поезда = " + maxSpeed, null);
+        CDebug.Log("Максимальная скорость поезда = " + maxSpeed);
         GameController.reverseEvent += SetWear;
         GameController.damageEvent += SetWear;
     }
@@ -123,6 +123,6 @@ public class TrainController : MonoBehaviour
     void SetWear()
     {
         maxSpeed = Stats.GetSpeedTrain(TrainSpawnManager.currentPrefab);
-        CDebug.Log("Поменяли скорость на " + maxSpeed, null);
+        CDebug.Log("Поменяли скорость на " + maxSpeed);
     }
 }

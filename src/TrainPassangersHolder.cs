@@ -165,7 +165,7 @@ public class TrainPassangersHolder : MonoBehaviour
 			}
 			var comparer = new Utils.TransformDistanceCompararer(pos);
 			list.Sort(comparer);
-			return list[0].transform;
+			return list[0];
 		}
 		else
 		{
@@ -181,7 +181,7 @@ public class TrainPassangersHolder : MonoBehaviour
 				}
 				var comparer = new Utils.TransformDistanceCompararer(pos);
 				list.Sort(comparer);
-				return list[0].transform;
+				return list[0];
 			}
 			if (DoorsController.Instance.isRightDoorsOpen())
 			{
@@ -195,7 +195,7 @@ public class TrainPassangersHolder : MonoBehaviour
 				}
 				var comparer = new Utils.TransformDistanceCompararer(pos);
 				list.Sort(comparer);
-				return list[0].transform;
+				return list[0];
 			}
 		}
 		return null;
